@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
 using System.Windows.Forms.Integration;
@@ -21,22 +22,11 @@ using System.Net;
 
 // Un4seen.Bass-Referenzen
 using Un4seen.Bass;
-using Un4seen.Bass.AddOn;
-using Un4seen.Bass.Misc;
-using Un4seen.Bass.AddOn.Cd;
-using Un4seen.Bass.AddOn.Fx;
-using Un4seen.Bass.AddOn.Midi;
-using Un4seen.Bass.AddOn.Mix;
-using Un4seen.Bass.AddOn.Tags;
-using Un4seen.Bass.AddOn.WaDsp;
-using Un4seen.BassAsio;
-using Un4seen.BassWasapi;
 
 // WPF-Referenzen
 
 using Microsoft.Win32;
 using Microsoft.WindowsAPICodePack.Taskbar;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Shell;
 
 //DLL-References

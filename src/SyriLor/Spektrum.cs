@@ -19,7 +19,7 @@ namespace SyriLor
     /// bitmap is shown through a DrawingVisual child, and a new frame is drawn on each
     /// DispatcherTimer tick.
     /// </summary>
-    internal class Spektrum : FrameworkElement
+    public class Spektrum : FrameworkElement
     {
         #region "Deklarationen"
 
