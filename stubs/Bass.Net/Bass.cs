@@ -166,7 +166,7 @@ namespace Un4seen.Bass
         private static BASSInit Initflags;
         private static readonly Dictionary<BASSConfig, object> Konfiguration = new Dictionary<BASSConfig, object>();
         private static readonly Dictionary<int, Kanal> Kanäle = new Dictionary<int, Kanal>();
-        private static readonly Dictionary<int, string> Plugins = new Dictionary<int, string>();
+        private static readonly HashSet<int> Plugins = new HashSet<int>();
         private static int nächstes_Handle = 1;
 
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
@@ -212,12 +212,17 @@ namespace Un4seen.Bass
 
         public static bool BASS_SetDevice(int device)
         {
-            if (device < 0 || device >= Gerätenamen.Length || !Initialisiert[device])
+            if (!Ist_initialisiert(device))
             {
                 return false;
             }
             aktuelles_Gerät = device;
             return true;
+        }
+
+        private static bool Ist_initialisiert(int device)
+        {
+            return device >= 0 && device < Gerätenamen.Length && Initialisiert[device];
         }
 
         public static int BASS_GetDevice()
@@ -275,7 +280,7 @@ namespace Un4seen.Bass
                 return 0;
             }
             int handle = nächstes_Handle++;
-            Plugins[handle] = file;
+            Plugins.Add(handle);
             return handle;
         }
 
@@ -294,7 +299,7 @@ namespace Un4seen.Bass
 
         public static BASS_PLUGININFO BASS_PluginGetInfo(int handle)
         {
-            if (!Plugins.ContainsKey(handle))
+            if (!Plugins.Contains(handle))
             {
                 return null;
             }
@@ -387,7 +392,7 @@ namespace Un4seen.Bass
         public static bool BASS_ChannelSetDevice(int handle, int device)
         {
             Kanal kanal;
-            if (!Kanäle.TryGetValue(handle, out kanal) || device < 0 || device >= Gerätenamen.Length || !Initialisiert[device])
+            if (!Kanäle.TryGetValue(handle, out kanal) || !Ist_initialisiert(device))
             {
                 return false;
             }
