@@ -920,7 +920,7 @@ namespace Miniwebradioplayer
             }
             else
             {
-                if (Save >= Playlists.Count - 1)
+                if (Save > Playlists.Count - 1)
                 {
                     Stream_stoppen();
                     Save = Playlists.Count - 1;
