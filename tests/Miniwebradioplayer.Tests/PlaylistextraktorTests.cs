@@ -27,6 +27,9 @@ namespace Miniwebradioplayer.Tests
                 Einträge("einfach.m3u", "http://a.example/1\r\n# Kommentar\r\nhttp://a.example/2\r\n"));
             Assert.Equal(new[] { "http://a.example/0|", "http://a.example/1|Sender Eins", "http://a.example/2|" },
                 Einträge("erweitert.M3U", "#EXTM3U\nhttp://a.example/0\n#EXTINF:-1,Sender Eins\nhttp://a.example/1\n#EXTINF:-1,Verwaist\n\nhttp://a.example/2\n"));
+            // verschlüsselte Adressen zählen wie http
+            Assert.Equal(new[] { "https://a.example/3|" }, Einträge("sicher.m3u", "https://a.example/3\n"));
+            Assert.Equal(new[] { "https://a.example/4|Sender Vier" }, Einträge("sicher_erweitert.m3u", "#EXTM3U\n#EXTINF:-1,Sender Vier\nhttps://a.example/4\n"));
         }
 
         [Fact]
@@ -34,6 +37,8 @@ namespace Miniwebradioplayer.Tests
         {
             Assert.Equal(new[] { "http://b.example/1|Eins", "http://b.example/2|Zwei" },
                 Einträge("liste.pls", "[playlist]\nNumberOfEntries=2\nFile1=http://b.example/1\nTitle2=Zwei\nTitle1=Eins\nFile2=http://b.example/2\nLength1=-1\n"));
+            Assert.Equal(new[] { "http://b.example/3|", "https://b.example/4|" },
+                Einträge("ohne_kopf.pls", "http://b.example/3\nhttps://b.example/4\n"));
         }
 
         [Fact]
@@ -45,6 +50,12 @@ namespace Miniwebradioplayer.Tests
 
             Assert.Equal(new[] { "http://c.example/a|Sender A", "http://c.example/a2|Sender A", "http://c.example/b|Sender B" },
                 Einträge("liste.asx", asx));
+
+            // einfache und fehlende Anführungszeichen, ein Titel über mehrere Zeilen, eine Adresse,
+            // die erst in der nächsten Zeile endet
+            asx = "<asx version=\"3.0\">\n<entry>\n<title>\nSender C\n</title>\n<ref href='https://c.example/c'/>\n"
+                + "<ref href=http://c.example/d />\n<ref href=\"http://c.example/\ne\"/>\n</entry>\n</asx>\n";
+            Assert.Equal(new[] { "https://c.example/c|Sender C", "http://c.example/d|Sender C" }, Einträge("mehr.asx", asx));
         }
 
         [Fact]

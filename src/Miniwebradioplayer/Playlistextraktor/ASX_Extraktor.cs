@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace Miniwebradioplayer.Playlistextraktor
 {
@@ -21,7 +22,7 @@ namespace Miniwebradioplayer.Playlistextraktor
 
         /// <summary>
         /// Returns null rather than an empty list when the file is missing, empty or yields no http
-        /// entries, so callers must test for null.
+        /// or https entries, so callers must test for null.
         /// </summary>
         public List<Dateistrukturen.Eintrag> Suche_Einträge(string Playlistdateiname)
         {
@@ -90,13 +91,14 @@ namespace Miniwebradioplayer.Playlistextraktor
                             }
                             else if (KleinesTemp.StartsWith("<ref"))
                             {
-                                Temp = Temp.Substring(KleinesTemp.IndexOf("href") + 4);
-                                Temp = Temp.Substring(Temp.IndexOf('"') + 1);
-                                Temp = Temp.Substring(0, Temp.IndexOf('"'));
+                                // The address may stand in double or single quotes or in none; an
+                                // address that ends only on a later line is not matched and skipped.
+                                Match Adresse = Regex.Match(Temp, "href\\s*=\\s*(?:\"([^\"]*)\"|'([^']*)'|([^\\s\"'>]+?)(?=\\s|/?>|$))", RegexOptions.IgnoreCase);
+                                Temp = Adresse.Groups[1].Value + Adresse.Groups[2].Value + Adresse.Groups[3].Value;
 
-                                // Only http: addresses are kept; an entry whose refs are all other
-                                // schemes adds nothing.
-                                if (Temp.ToLower().StartsWith("http:"))//andere Protokolle wie rtsp(Real-Protokoll) werden nich unterstützt
+                                // Only http: and https: addresses are kept; an entry whose refs are
+                                // all other schemes adds nothing.
+                                if (Temp.ToLower().StartsWith("http:") || Temp.ToLower().StartsWith("https:"))//andere Protokolle wie rtsp(Real-Protokoll) werden nich unterstützt
                                 {
                                     if (EinträgeTemp == null)
                                         EinträgeTemp = new List<Eintrag>();
@@ -125,10 +127,14 @@ namespace Miniwebradioplayer.Playlistextraktor
                             }
                             else if (KleinesTemp.StartsWith("<title"))
                             {
-                                // Keeps the text between the first '>' and the last "</", so the
-                                // title and its closing tag must be on one line.
+                                // Keeps the text between the first '>' and the last "</"; the lines
+                                // up to a closing tag on a later line are joined to the title.
                                 Temp = Temp.Substring(Temp.IndexOf('>') + 1);
-                                Temp = Temp.Substring(0, Temp.LastIndexOf("</"));
+                                string Zeile;
+                                while (!Temp.Contains("</") && (Zeile = Reader.ReadLine()) != null)
+                                    Temp = (Temp.Trim() + " " + Zeile.Trim()).Trim();
+                                if (Temp.Contains("</"))
+                                    Temp = Temp.Substring(0, Temp.LastIndexOf("</")).TrimEnd();
                                 if (EinträgeTemp == null)
                                     EinträgeTemp = new List<Eintrag>();
                                 if (EinträgeTemp.Count == 0)

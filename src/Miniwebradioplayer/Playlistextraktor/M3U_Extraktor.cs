@@ -92,7 +92,7 @@ namespace Miniwebradioplayer.Playlistextraktor
                 string line = reader.ReadLine();
                 while (line != null)
                 {
-                    if (line.StartsWith("http://"))
+                    if (line.StartsWith("http://") || line.StartsWith("https://"))
                     { Einträge.Add(Eintrag.Erstelle(line, "")); }
                     line = reader.ReadLine();
                 }
@@ -124,7 +124,7 @@ namespace Miniwebradioplayer.Playlistextraktor
                         // and the whole line becomes the description.
                         Stream_beschreibung = line.Substring(i + 1);
                     }
-                    else if (line.StartsWith("http://"))
+                    else if (line.StartsWith("http://") || line.StartsWith("https://"))
                     {
                         Einträge.Add(Eintrag.Erstelle(line, Beschreibung == 1 ? Stream_beschreibung : ""));
                     }

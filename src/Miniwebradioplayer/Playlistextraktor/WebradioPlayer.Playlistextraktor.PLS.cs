@@ -198,7 +198,7 @@ namespace Miniwebradioplayer.Playlistextraktor
                 string zeile = sw.ReadLine();
                 while (zeile != null)
                 {
-                    if (zeile.StartsWith("http://"))
+                    if (zeile.StartsWith("http://") || zeile.StartsWith("https://"))
                     {
                         w_liste.Add(Dateistrukturen.Eintrag.Erstelle(zeile, ""));
                     }
