@@ -48,7 +48,11 @@ namespace Miniwebradioplayer.Sprachverwaltung
                     continue;
                 }
 
-                if (!string.IsNullOrEmpty(inhalt))
+                if (string.IsNullOrEmpty(inhalt))
+                {
+                    gefundene.RemoveAt(index--);
+                }
+                else
                 {
                     int start = inhalt.IndexOf("<Language ");
                     if (start < 0)
@@ -78,9 +82,6 @@ namespace Miniwebradioplayer.Sprachverwaltung
         {
             if (Geladene_Sprachdatei_Pfad == Sprache.Pfad)
                 return;
-
-            Geladene_Sprachdatei_Pfad = Sprache.Pfad;
-            Geladene_Sprache = Sprache.Name;
 
             if (!File.Exists(Sprache.Pfad))
                 return;
@@ -292,6 +293,11 @@ namespace Miniwebradioplayer.Sprachverwaltung
 
                 reader.Close();
             }
+
+            // Erst eine ganz gelesene Datei gilt als geladen; eine fehlende oder kaputte wird beim
+            // nächsten Versuch wieder gelesen
+            Geladene_Sprachdatei_Pfad = Sprache.Pfad;
+            Geladene_Sprache = Sprache.Name;
 
             Sprache_geändert_event_werfen();
         }
