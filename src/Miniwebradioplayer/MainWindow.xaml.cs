@@ -291,6 +291,12 @@ namespace Miniwebradioplayer
 
                 this.Stream_starten();
                 Slow_Volume_up_dispatcher.Start();
+
+                // Startet der Stream nicht, wird die Lautstärke trotzdem wieder hochgeregelt
+                if (chan == 0)
+                {
+                    Starte_Volanimation = true;
+                }
             }
 
             Plugins_laden();
@@ -547,6 +553,9 @@ namespace Miniwebradioplayer
 
         private void Stream_stoppen()
         {
+            // Ein noch puffernder Stream wird nicht weiter geprüft
+            buffer_Timer.Stop();
+
             Bass.BASS_ChannelStop(this.chan);
             Bass.BASS_StreamFree(chan);
 
@@ -1637,6 +1646,12 @@ namespace Miniwebradioplayer
 
         private void Plugins_laden()
         {
+            // Die Plugins des vorherigen Managers werden geschlossen, bevor sie neu geladen werden
+            if (this.addOnManager != null)
+            {
+                this.addOnManager.Close_alle_Plugins();
+            }
+
             this.addOnManager = new AddOnManager.AddOnManager();
             this.addOnManager.Suche_Plugins(Plugin_Ordner);
             this.addOnManager.Initialisiere_alle_Plugins();
