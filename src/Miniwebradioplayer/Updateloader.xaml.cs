@@ -8,12 +8,13 @@ namespace Miniwebradioplayer
 {
     public partial class Updateloader : Window
     {
-        private const string Textdateilink_zu_updatelink = "http://downloads.example/Programmupdates/Updater_DL_Link.txt";
+        private const string Textdateilink_zu_updatelink = "https://downloads.example/Programmupdates/Updater_DL_Link.txt";
         private const string Versionsnummer_Downloadlink = "http://downloads.example/Programmupdates/MiniWebPlayer.txt";
 
-        public bool Wurde_Abgebrochen;
+        public bool Wurde_Abgebrochen = true; // bis das Update ganz geladen ist
         private Version Versionsnummer;
         private WebClient Versionsnummer_WebClient;
+        private WebClient Updateexeloader;
 
         public Updateloader()
         {
@@ -50,16 +51,18 @@ namespace Miniwebradioplayer
 
         private void textdatei_WebClient_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
-            if (e.Error != null || e.Cancelled)
+            // Das Update wird nur verschlüsselt über https geladen
+            Uri Updatelink;
+            if (e.Error != null || e.Cancelled || !Uri.TryCreate(e.Result, UriKind.Absolute, out Updatelink) || Updatelink.Scheme != Uri.UriSchemeHttps)
             {
                 Neue_Versionsnummer_Label.Content = Texte.Updateloader.Error;
                 return;
             }
 
-            WebClient Updateexeloader = new WebClient();
+            Updateexeloader = new WebClient();
             Updateexeloader.DownloadFileCompleted += Updateexeloader_DownloadFileCompleted;
             Updateexeloader.DownloadProgressChanged += Updateexeloader_DownloadProgressChanged;
-            Updateexeloader.DownloadFileAsync(new Uri(e.Result), "Update.exe");
+            Updateexeloader.DownloadFileAsync(Updatelink, "Update.exe");
         }
 
         private void Updateexeloader_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
@@ -69,12 +72,23 @@ namespace Miniwebradioplayer
 
         private void Updateexeloader_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                Neue_Versionsnummer_Label.Content = Texte.Updateloader.Error;
+                return;
+            }
+
+            Wurde_Abgebrochen = false;
             Close();
         }
 
         private void Abbrechen_Button_Click(object sender, RoutedEventArgs e)
         {
             Wurde_Abgebrochen = true;
+            if (Updateexeloader != null)
+            {
+                Updateexeloader.CancelAsync();
+            }
             Close();
         }
 
