@@ -14,6 +14,10 @@ namespace Miniwebradioplayer
         [STAThread()]
         public static void Main()
         {
+            // Streams, Einstellungen, Sprachen und Plugins liegen im Programmordner, auch wenn der
+            // Player aus einem anderen Arbeitsverzeichnis (Autostart, Verknüpfung) gestartet wird.
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
             // InitializeComponent loads Application.xaml, whose StartupUri makes Run open
             // MainWindow.xaml.
             App app = new App();

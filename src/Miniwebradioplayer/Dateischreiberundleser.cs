@@ -30,8 +30,8 @@ namespace Miniwebradioplayer
         /// </summary>
         public void Streams_schreiben(List<Playlist.Playlist> playlists)
         {
-            // Both file names are relative, so the files are read and written in the process's
-            // current directory, which need not be the program's folder.
+            // Both file names are relative; App.Main makes the program's folder the process's
+            // current directory, so the files are read and written there.
             if (!File.Exists(Streamdateipfad))
             {
                 File.Create(Streamdateipfad).Close();
