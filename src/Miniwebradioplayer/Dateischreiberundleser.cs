@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using Miniwebradioplayer.Sprachverwaltung;
@@ -276,9 +277,8 @@ namespace Miniwebradioplayer
                 {
                     // Playlist
                     xw.WriteStartElement("Gewählte_Playlist");
-                    // Values are written with ToString() in the current culture and read back with
-                    // Parse in the current culture, so the file round-trips only under the same
-                    // number format.
+                    // Decimal values are written with a decimal point under every culture;
+                    // Einstellungen_lesen also reads the decimal comma of older files.
                     xw.WriteString(playereinstellungen.Playlistnummer.ToString());
                     xw.WriteEndElement();
                     // Stream
@@ -287,9 +287,7 @@ namespace Miniwebradioplayer
                     xw.WriteEndElement();
                     // Lautstärke
                     xw.WriteStartElement("Lautstärke");
-                    // Under a German culture 0.8 is written as "0,8"; double.Parse under an
-                    // English culture would not read it back as 0.8.
-                    xw.WriteString(playereinstellungen.Lautstärke.ToString());
+                    xw.WriteString(playereinstellungen.Lautstärke.ToString(CultureInfo.InvariantCulture));
                     xw.WriteEndElement();
                     // Immer_im_Vordergrund
                     xw.WriteStartElement("Immer_im_Vordergrund");
@@ -324,7 +322,7 @@ namespace Miniwebradioplayer
 
                     // Transparenz
                     xw.WriteStartElement("Transparenz");
-                    xw.WriteString(playereinstellungen.Transparenz.ToString());
+                    xw.WriteString(playereinstellungen.Transparenz.ToString(CultureInfo.InvariantCulture));
                     xw.WriteEndElement();
 
                     // Sprache
@@ -520,9 +518,8 @@ namespace Miniwebradioplayer
                                 // Lautstärke
                                 if (xml.Name == "Lautstärke")
                                 {
-                                    // double.Parse uses the current culture, matching how
-                                    // Einstellungen_schreiben wrote the value.
-                                    Lesebuffer.Lautstärke = double.Parse(xml.ReadString());
+                                    // A decimal point, or the decimal comma of older files.
+                                    Lesebuffer.Lautstärke = double.Parse(xml.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                                 }
                                 // Immer_im_Vordergrund
                                 if (xml.Name == "Immer_im_Vordergrund")
@@ -569,7 +566,7 @@ namespace Miniwebradioplayer
                                 // Transparenz
                                 if (xml.Name == "Transparenz")
                                 {
-                                    Lesebuffer.Transparenz = double.Parse(xml.ReadString());
+                                    Lesebuffer.Transparenz = double.Parse(xml.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                                 }
                                 // Sprache
                                 if (xml.Name == "Sprache")
