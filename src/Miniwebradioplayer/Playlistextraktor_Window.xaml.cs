@@ -167,6 +167,16 @@ namespace Miniwebradioplayer
         }
 
         /// <summary>
+        /// Das geschlossene Fenster nimmt keine Sprachwechsel mehr an.
+        /// </summary>
+        /// <param name="sender">Auslösendes Objekt</param>
+        /// <param name="e">Argumente</param>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            Sprachlader.Sprache_geändert -= new Sprachlader.Sprache_geändert_delegate(Texte_setzen);
+        }
+
+        /// <summary>
         /// Doppelklick auf einen ListBoxItem.
         /// </summary>
         /// <param name="sender">Auslösendes Objekt</param>

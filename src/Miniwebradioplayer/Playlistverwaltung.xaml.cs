@@ -86,7 +86,7 @@ namespace Miniwebradioplayer
        
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // Texte_setzen runs again whenever the language changes.
+            // Texte_setzen runs again whenever the language changes, until the window is closed.
             Sprachverwaltung.Sprachlader.Sprache_geändert += Texte_setzen;
             Texte_setzen();
             // Selection and rename changes in the host window are mirrored here.
@@ -97,6 +97,14 @@ namespace Miniwebradioplayer
             Vertauschen_Buttons_Aktualisieren();
         }
         
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            // Das geschlossene Fenster wird weder von der Sprache noch vom Hostfenster weiter aktualisiert.
+            Sprachverwaltung.Sprachlader.Sprache_geändert -= Texte_setzen;
+            hostfenster.Playlist_Nummer_geändert_event -= new Webstreameingabefenster.Playlist_Nummer_geändert_delegate(hostfenster_Playlist_Nummer_geändert_event);
+            hostfenster.Playlistname_geändert_event -= new Webstreameingabefenster.Playlistname_geändert_delegate(hostfenster_Playlistname_geändert_event);
+        }
+
         void hostfenster_Playlistname_geändert_event(int Nummer)
         {
             //für den fall dass der Playlistname geändert wurde um den dann auch aktuell anzuzeigen

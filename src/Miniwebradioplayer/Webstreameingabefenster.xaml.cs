@@ -208,8 +208,8 @@ namespace Miniwebradioplayer
         #region Events
         private void Webstreameingabefenster_Loaded( object sender , RoutedEventArgs e )
         {
-            // The window reapplies its texts whenever the language changes, and sets them once
-            // right away for the current language.
+            // The window reapplies its texts whenever the language changes until it is closed, and
+            // sets them once right away for the current language.
             Sprachlader.Sprache_geändert += new Sprachverwaltung.Sprachlader.Sprache_geändert_delegate( Texte_setzen );
             Texte_setzen( );
 
@@ -672,6 +672,14 @@ namespace Miniwebradioplayer
                 playlistverwaltungsfenster.Close( );
             }
             catch { }
+        }
+
+        /// <summary>
+        /// Das geschlossene Fenster nimmt keine Sprachwechsel mehr an.
+        /// </summary>
+        private void GlassWindow_Closed( object sender , EventArgs e )
+        {
+            Sprachlader.Sprache_geändert -= new Sprachverwaltung.Sprachlader.Sprache_geändert_delegate( Texte_setzen );
         }
 
         private void Stream_Tausch_1_mit_2_Button_Click( object sender , RoutedEventArgs e )
