@@ -28,6 +28,8 @@ namespace SyriLor
         private static extern IntPtr CreateFileMapping(IntPtr hFile, IntPtr lpAttributes, int flProtect, int dwMaximumSizeLow, int dwMaximumSizeHigh, string lpName);
         [DllImport("kernel32", SetLastError = true)]
         private static extern bool CloseHandle(IntPtr handle);
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern bool UnmapViewOfFile(IntPtr lpBaseAddress);
 
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern IntPtr MapViewOfFile(IntPtr hFileMappingObject,
@@ -276,6 +278,7 @@ namespace SyriLor
         }
         #endregion "Properties"
         private IntPtr map = IntPtr.Zero;
+        private IntPtr hSection = IntPtr.Zero;
 
         /// <summary>
         /// The first click is compared against the construction time, so it can never complete a
@@ -308,7 +311,8 @@ namespace SyriLor
             // The interval equals the system double-click time, so Elapsed fires once the clicks
             // have paused that long.
             ClickTimer = new System.Timers.Timer(System.Windows.Forms.SystemInformation.DoubleClickTime);
-            ClickTimer.Elapsed += ClickTimer_Elapsed;
+            // Elapsed kommt aus dem Threadpool; ausgewertet wird im UI-Thread, der auch zeichnet.
+            ClickTimer.Elapsed += (s, e) => Dispatcher.Invoke(() => ClickTimer_Elapsed(s, e));
 
 
 
@@ -469,9 +473,16 @@ namespace SyriLor
           GetProperty("Dpi", System.Reflection.BindingFlags.NonPublic |
           System.Reflection.BindingFlags.Static).GetValue(null, null);
                     int imgSize = Bitmap_Width  * Bitmap_Height * PixelFormats.Bgra32.BitsPerPixel / 8;
+                    // Die Ansicht und der Abschnitt der vorherigen Größe werden freigegeben; die alte
+                    // InteropBitmap hält ihre eigene Ansicht.
+                    if (map != IntPtr.Zero)
+                    {
+                        UnmapViewOfFile(map);
+                        CloseHandle(hSection);
+                    }
                     // The section is backed by the page file (handle -1), with PAGE_READWRITE
                     // protection, and is exactly one frame in size.
-                    IntPtr hSection = CreateFileMapping(new IntPtr(-1), IntPtr.Zero, 0x04, 0, imgSize, null);
+                    hSection = CreateFileMapping(new IntPtr(-1), IntPtr.Zero, 0x04, 0, imgSize, null);
                     map = MapViewOfFile(hSection, 0xF001F, 0, 0, (uint)imgSize);
               // Copying the new zeroed array makes the bitmap start fully transparent.
               Marshal.Copy(Pixelarray, 0, map, imgSize);
@@ -765,6 +776,11 @@ namespace SyriLor
                     // priv_daten has exactly Bitmap_Width entries after Daten_umrechnen, so x
                     // indexes it directly.
                     int lY = Convert.ToInt32(Bitmap_Height - Bitmap_Height * (double)priv_daten[x]);
+                    // Negative Werte haben keine Untergrenze; der Balken bleibt in der Bitmap
+                    if (lY > Bitmap_Height)
+                    {
+                        lY = Bitmap_Height;
+                    }
 
                     for (y = 0; y < lY; y++)
                     {
