@@ -358,10 +358,10 @@ namespace Miniwebradioplayer
                 return;
             }
 
-            int Dummy = Weiter_ein_Stream_frei();
-            if (Dummy > 0)
+            int Nächste_Streamnummer = Weiter_ein_Stream_frei();
+            if (Nächste_Streamnummer > 0)
             {
-                Ausgewählte_Streamnummer = Dummy;
+                Ausgewählte_Streamnummer = Nächste_Streamnummer;
             }
 
             Thumbneilbuttons_aktualisieren();
@@ -376,10 +376,10 @@ namespace Miniwebradioplayer
                 return;
             }
 
-            int Dummy = Zurück_ein_Stream_frei();
-            if (Dummy > 0)
+            int Vorherige_Streamnummer = Zurück_ein_Stream_frei();
+            if (Vorherige_Streamnummer > 0)
             {
-                Ausgewählte_Streamnummer = Dummy;
+                Ausgewählte_Streamnummer = Vorherige_Streamnummer;
             }
 
             Thumbneilbuttons_aktualisieren();
@@ -394,8 +394,8 @@ namespace Miniwebradioplayer
                 return;
             }
 
-            int tempi = Zurück_ein_Stream_frei();
-            if (tempi == -1)
+            int Freie_Streamnummer = Zurück_ein_Stream_frei();
+            if (Freie_Streamnummer == -1)
             {
                 this.Stream_zurück_ThumbnailToolbarButton.Tooltip = "";
                 this.Stream_zurück_ThumbnailToolbarButton.Enabled = false;
@@ -403,11 +403,11 @@ namespace Miniwebradioplayer
             else
             {
                 this.Stream_zurück_ThumbnailToolbarButton.Enabled = true;
-                this.Stream_zurück_ThumbnailToolbarButton.Tooltip = Playlists[aktive_Playlist].Get_Eintrag(tempi - 1).Beschreibung + "\n" + Playlists[aktive_Playlist].Get_Eintrag(tempi - 1).Adresse;
+                this.Stream_zurück_ThumbnailToolbarButton.Tooltip = Playlists[aktive_Playlist].Get_Eintrag(Freie_Streamnummer - 1).Beschreibung + "\n" + Playlists[aktive_Playlist].Get_Eintrag(Freie_Streamnummer - 1).Adresse;
             }
 
-            tempi = Weiter_ein_Stream_frei();
-            if (tempi == -1)
+            Freie_Streamnummer = Weiter_ein_Stream_frei();
+            if (Freie_Streamnummer == -1)
             {
                 this.Stream_weiter_ThumbnailToolbarButton.Tooltip = "";
                 this.Stream_weiter_ThumbnailToolbarButton.Enabled = false;
@@ -415,7 +415,7 @@ namespace Miniwebradioplayer
             else
             {
                 this.Stream_weiter_ThumbnailToolbarButton.Enabled = true;
-                this.Stream_weiter_ThumbnailToolbarButton.Tooltip = Playlists[aktive_Playlist].Get_Eintrag(tempi - 1).Beschreibung + "\n" + Playlists[aktive_Playlist].Get_Eintrag(tempi - 1).Adresse;
+                this.Stream_weiter_ThumbnailToolbarButton.Tooltip = Playlists[aktive_Playlist].Get_Eintrag(Freie_Streamnummer - 1).Beschreibung + "\n" + Playlists[aktive_Playlist].Get_Eintrag(Freie_Streamnummer - 1).Adresse;
             }
 
             if (Bass.BASS_ChannelIsActive(chan) == BASSActive.BASS_ACTIVE_PLAYING)
@@ -711,7 +711,7 @@ namespace Miniwebradioplayer
             base.OnClosing(e);
         }
 
-        private void image2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void Schließen_Image_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             this.Close();
         }
@@ -866,7 +866,7 @@ namespace Miniwebradioplayer
             {
                 if (Ausgewählte_Streamnummer - 1 == Erste_Nummer || Ausgewählte_Streamnummer - 1 == Zweite_Nummer)
                 {
-                    int dummy = Ausgewählte_Streamnummer;
+                    int Alte_Streamnummer = Ausgewählte_Streamnummer;
                     if (Ausgewählte_Streamnummer - 1 == Erste_Nummer)
                     {
                         Ausgewählte_Streamnummer = Zweite_Nummer + 1;
@@ -880,9 +880,9 @@ namespace Miniwebradioplayer
 
                     #region Roten Button ggf wechseln, wenn die Streams getauscht werden
 
-                    if (Roter_Webstreambutton_Nr == dummy)
+                    if (Roter_Webstreambutton_Nr == Alte_Streamnummer)
                     {
-                        Streambutton_grün_setzen(dummy);
+                        Streambutton_grün_setzen(Alte_Streamnummer);
                         Streambutton_rot_setzen(Ausgewählte_Streamnummer);
                         return;
                     }
@@ -890,7 +890,7 @@ namespace Miniwebradioplayer
                     if (Roter_Webstreambutton_Nr == Ausgewählte_Streamnummer)
                     {
                         Streambutton_grün_setzen(Ausgewählte_Streamnummer);
-                        Streambutton_rot_setzen(dummy);
+                        Streambutton_rot_setzen(Alte_Streamnummer);
                         return;
                     }
 
@@ -911,7 +911,7 @@ namespace Miniwebradioplayer
                 this.Alle_Streambutons_grün_setzen();
             }
 
-            int Save = aktive_Playlist;
+            int Vorherige_Playlistnummer = aktive_Playlist;
 
             aktive_Playlist = Nummer;
 
@@ -929,13 +929,13 @@ namespace Miniwebradioplayer
             }
             else
             {
-                if (Save > Playlists.Count - 1)
+                if (Vorherige_Playlistnummer > Playlists.Count - 1)
                 {
                     Stream_stoppen();
-                    Save = Playlists.Count - 1;
+                    Vorherige_Playlistnummer = Playlists.Count - 1;
                 }
 
-                if (Playlists[Save].Get_Eintrag(Ausgewählte_Streamnummer - 1).Adresse != Playlists[aktive_Playlist].Get_Eintrag(Ausgewählte_Streamnummer - 1).Adresse)
+                if (Playlists[Vorherige_Playlistnummer].Get_Eintrag(Ausgewählte_Streamnummer - 1).Adresse != Playlists[aktive_Playlist].Get_Eintrag(Ausgewählte_Streamnummer - 1).Adresse)
                 {
                     Stream_Wechseln();
                 }
@@ -1093,7 +1093,7 @@ namespace Miniwebradioplayer
             {
                 return;
             }
-            if (image2 == null)
+            if (Spektrum_Hintergrund_Image == null)
             {
                 return;
             }
@@ -1109,7 +1109,7 @@ namespace Miniwebradioplayer
             if (Spektrum_aktiv == false)
             {
                 Wende_Thicknesanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(41, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
-                Wende_Doubleanimation_an_auf(image2, "image2", 0, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
+                Wende_Doubleanimation_an_auf(Spektrum_Hintergrund_Image, "Spektrum_Hintergrund_Image", 0, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(Spektrum, "Spektrum", 0, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(this, "Maingrid", 357, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
 
@@ -1129,7 +1129,7 @@ namespace Miniwebradioplayer
                 Spektrum_Werteupdates.Start();
 
                 Wende_Thicknesanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(205, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
-                Wende_Doubleanimation_an_auf(image2, "image2", 164, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
+                Wende_Doubleanimation_an_auf(Spektrum_Hintergrund_Image, "Spektrum_Hintergrund_Image", 164, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(Spektrum, "Spektrum", 164, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(this, "Maingrid", 521, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
             }
@@ -1333,7 +1333,7 @@ namespace Miniwebradioplayer
                     tempitem.IsChecked = true;
                 }
 
-                tempitem.Click += new RoutedEventHandler(m_Click);
+                tempitem.Click += new RoutedEventHandler(Playlistmenuitem_Click);
                 this.Playlisten_MenuItem.Items.Add(tempitem);
             }
         }
@@ -1370,14 +1370,14 @@ namespace Miniwebradioplayer
             }
         }
 
-        void m_Click(object sender, RoutedEventArgs e)
+        void Playlistmenuitem_Click(object sender, RoutedEventArgs e)
         {
-            int save = ((Menutem_Playlisteintrag)((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).Header).Nummer;
+            int Vorherige_Playlistnummer = ((Menutem_Playlisteintrag)((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).Header).Nummer;
             ((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).IsChecked = false;
             ((MenuItem)sender).IsChecked = true;
             this.aktive_Playlist = ((Menutem_Playlisteintrag)((MenuItem)sender).Header).Nummer;
 
-            if (this.Playlists[save].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse != this.Playlists[this.aktive_Playlist].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse)
+            if (this.Playlists[Vorherige_Playlistnummer].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse != this.Playlists[this.aktive_Playlist].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse)
             {
                 this.Stream_Wechseln();
             }
