@@ -278,7 +278,7 @@ namespace Miniwebradioplayer
             Spektrumausschlag_reglerabhängig_MenuItem.IsChecked = einstellungen.Spektrum_reglerabhängig;
             Spektrum_reglerabhängig = einstellungen.Spektrum_reglerabhängig;
 
-            Stream_beim_Playerstart_starten_MenuIten.IsChecked = einstellungen.Stream_beim_Playerstart_starten;
+            Stream_beim_Playerstart_starten_MenuItem.IsChecked = einstellungen.Stream_beim_Playerstart_starten;
 
             if (einstellungen.Stream_beim_Playerstart_starten == true)
             {
@@ -343,7 +343,7 @@ namespace Miniwebradioplayer
 
         void MainWindow_Closing(object sender, CancelEventArgs e)
         {
-            Speicherdateihandler.Einstellungen_schreiben(Dateischreiberundleser.Einstellungen.Erstelle(aktive_Playlist, Ausgewählte_Streamnummer, Lautstärke_Slider.Value, Immer_im_Vordergrund_MenuItem.IsChecked, Spektrum_aktiv, Spektrum.Schatten_anzeigen, Spektrum_reglerabhängig, Spektrum_FPS, (byte)Spektrum.Modus, Transparenz_Slider.Value, Stream_beim_Playerstart_starten_MenuIten.IsChecked, Miniwebradioplayer.Sprachverwaltung.Sprachlader.Geladene_Sprache));
+            Speicherdateihandler.Einstellungen_schreiben(Dateischreiberundleser.Einstellungen.Erstelle(aktive_Playlist, Ausgewählte_Streamnummer, Lautstärke_Slider.Value, Immer_im_Vordergrund_MenuItem.IsChecked, Spektrum_aktiv, Spektrum.Schatten_anzeigen, Spektrum_reglerabhängig, Spektrum_FPS, (byte)Spektrum.Modus, Transparenz_Slider.Value, Stream_beim_Playerstart_starten_MenuItem.IsChecked, Miniwebradioplayer.Sprachverwaltung.Sprachlader.Geladene_Sprache));
         }
 
         private void Streamfenster_öffnen_ThumbnailToolbarButton_Click(object sender, ThumbnailButtonClickedEventArgs e)
@@ -364,7 +364,7 @@ namespace Miniwebradioplayer
                 Ausgewählte_Streamnummer = Nächste_Streamnummer;
             }
 
-            Thumbneilbuttons_aktualisieren();
+            Thumbnailbuttons_aktualisieren();
             Anzeigelämpchen_aktualisieren();
             Stream_Wechseln();
         }
@@ -382,12 +382,12 @@ namespace Miniwebradioplayer
                 Ausgewählte_Streamnummer = Vorherige_Streamnummer;
             }
 
-            Thumbneilbuttons_aktualisieren();
+            Thumbnailbuttons_aktualisieren();
             Anzeigelämpchen_aktualisieren();
             Stream_Wechseln();
         }
 
-        private void Thumbneilbuttons_aktualisieren()
+        private void Thumbnailbuttons_aktualisieren()
         {
             if (!istWin7APIverfügbar)
             {
@@ -521,7 +521,7 @@ namespace Miniwebradioplayer
                 if (istWin7APIverfügbar)
                 {
                     PlayPause_ThumbnailToolbarButton.Icon = Properties.Resources.Stop_16x16;
-                    this.Thumbneilbuttons_aktualisieren();
+                    this.Thumbnailbuttons_aktualisieren();
                     TaskbarManager.Instance.SetProgressState(TaskbarProgressBarState.NoProgress, this.Handle);
                 }
 
@@ -564,7 +564,7 @@ namespace Miniwebradioplayer
                 if (istWin7APIverfügbar)
                 {
                     PlayPause_ThumbnailToolbarButton.Icon = Properties.Resources.Play_16x16;
-                    this.Thumbneilbuttons_aktualisieren();
+                    this.Thumbnailbuttons_aktualisieren();
                 }
 
                 PlayStopButton_Image.Source = Lade_ImageSource("Play%20Button.png");
@@ -729,7 +729,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -740,7 +740,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -751,7 +751,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -762,7 +762,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -773,7 +773,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -784,7 +784,7 @@ namespace Miniwebradioplayer
             Anzeigelämpchen_aktualisieren();
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
             Stream_Wechseln();
         }
@@ -796,7 +796,7 @@ namespace Miniwebradioplayer
 
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
 
             Stream_Wechseln();
@@ -951,7 +951,7 @@ namespace Miniwebradioplayer
         {
             Tooltips_aktualisieren();
             Buttons_aktualisieren();
-            Thumbneilbuttons_aktualisieren();
+            Thumbnailbuttons_aktualisieren();
             Playlisten_ins_Rechtsklickmenü_eintragen();
             Playlistanzeige_aktualisieren();
         }
@@ -1083,7 +1083,7 @@ namespace Miniwebradioplayer
 
             if (istWin7APIverfügbar)
             {
-                Thumbneilbuttons_aktualisieren();
+                Thumbnailbuttons_aktualisieren();
             }
         }
 
@@ -1108,7 +1108,7 @@ namespace Miniwebradioplayer
 
             if (Spektrum_aktiv == false)
             {
-                Wende_Thicknesanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(41, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
+                Wende_Thicknessanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(41, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
                 Wende_Doubleanimation_an_auf(Spektrum_Hintergrund_Image, "Spektrum_Hintergrund_Image", 0, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(Spektrum, "Spektrum", 0, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(this, "Maingrid", 357, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
@@ -1128,7 +1128,7 @@ namespace Miniwebradioplayer
                 Spektrum_Werteupdates.IsEnabled = true;
                 Spektrum_Werteupdates.Start();
 
-                Wende_Thicknesanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(205, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
+                Wende_Thicknessanimation_an_auf(Rechte_Playerseite_Grid, "Rechte_Playerseite_Grid", new Thickness(205, 0, 0, 0), TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.MarginProperty));
                 Wende_Doubleanimation_an_auf(Spektrum_Hintergrund_Image, "Spektrum_Hintergrund_Image", 164, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(Spektrum, "Spektrum", 164, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
                 Wende_Doubleanimation_an_auf(this, "Maingrid", 521, TimeSpan.FromMilliseconds(500), new PropertyPath(FrameworkElement.WidthProperty));
@@ -1167,7 +1167,7 @@ namespace Miniwebradioplayer
             storyboard.Begin(obj);
         }
 
-        private void Wende_Thicknesanimation_an_auf(FrameworkElement obj, string Name, Thickness To, TimeSpan Duration, PropertyPath propertypath)
+        private void Wende_Thicknessanimation_an_auf(FrameworkElement obj, string Name, Thickness To, TimeSpan Duration, PropertyPath propertypath)
         {
             Storyboard storyboard = new Storyboard();
             ThicknessAnimation von_bis = new ThicknessAnimation();
@@ -1293,7 +1293,7 @@ namespace Miniwebradioplayer
             this.Opacity = Transparenz_Slider.Value;
         }
 
-        private void Stream_beim_Playerstart_starten_MenuIten_Click(object sender, RoutedEventArgs e)
+        private void Stream_beim_Playerstart_starten_MenuItem_Click(object sender, RoutedEventArgs e)
         {
 
         }
@@ -1325,7 +1325,7 @@ namespace Miniwebradioplayer
             for (int i = 0; i < this.Playlists.Count; i++)
             {
                 tempitem = new MenuItem();
-                tempitem.Header = new Menutem_Playlisteintrag(this.Playlists[i].Name, i);
+                tempitem.Header = new MenuItem_Playlisteintrag(this.Playlists[i].Name, i);
                 tempitem.IsCheckable = true;
 
                 if (this.aktive_Playlist == i)
@@ -1348,9 +1348,9 @@ namespace Miniwebradioplayer
             ((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).IsChecked = true;
         }
 
-        private class Menutem_Playlisteintrag
+        private class MenuItem_Playlisteintrag
         {
-            public Menutem_Playlisteintrag()
+            public MenuItem_Playlisteintrag()
                 : this("", 0)
             {
 
@@ -1358,7 +1358,7 @@ namespace Miniwebradioplayer
 
             public string Name = "";
             public int Nummer = 0;
-            public Menutem_Playlisteintrag(string Name, int Nummer)
+            public MenuItem_Playlisteintrag(string Name, int Nummer)
             {
                 this.Name = Name;
                 this.Nummer = Nummer;
@@ -1372,10 +1372,10 @@ namespace Miniwebradioplayer
 
         void Playlistmenuitem_Click(object sender, RoutedEventArgs e)
         {
-            int Vorherige_Playlistnummer = ((Menutem_Playlisteintrag)((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).Header).Nummer;
+            int Vorherige_Playlistnummer = ((MenuItem_Playlisteintrag)((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).Header).Nummer;
             ((MenuItem)this.Playlisten_MenuItem.Items[this.aktive_Playlist]).IsChecked = false;
             ((MenuItem)sender).IsChecked = true;
-            this.aktive_Playlist = ((Menutem_Playlisteintrag)((MenuItem)sender).Header).Nummer;
+            this.aktive_Playlist = ((MenuItem_Playlisteintrag)((MenuItem)sender).Header).Nummer;
 
             if (this.Playlists[Vorherige_Playlistnummer].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse != this.Playlists[this.aktive_Playlist].Get_Eintrag(this.Ausgewählte_Streamnummer - 1).Adresse)
             {
@@ -1745,7 +1745,7 @@ namespace Miniwebradioplayer
         {
             Playlisten_MenuItem.Header = Texte.Player.Kontextmenü.Playlisten;
             Immer_im_Vordergrund_MenuItem.Header = Texte.Player.Kontextmenü.Anzeige.Immer_im_Vordergrund;
-            Stream_beim_Playerstart_starten_MenuIten.Header = Texte.Player.Kontextmenü.Autostart;
+            Stream_beim_Playerstart_starten_MenuItem.Header = Texte.Player.Kontextmenü.Autostart;
             Ausgabegeräte_MenuItem.Header = Texte.Player.Kontextmenü.Ausgabegeräte.Text;
             Ausgabegeräte_in_Rechtsklickmenü_eintragen();
             Spektrum_MenuItem.Header = Texte.Player.Kontextmenü.Spektrum.Text;
@@ -1763,7 +1763,7 @@ namespace Miniwebradioplayer
                 Streamfenster_öffnen_ThumbnailToolbarButton.Tooltip = Texte.Thumbnail.Streamfenster;
             }
             
-            Thumbneilbuttons_aktualisieren();
+            Thumbnailbuttons_aktualisieren();
         }
     }
 }

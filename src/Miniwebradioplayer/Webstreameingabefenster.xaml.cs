@@ -375,7 +375,7 @@ namespace Miniwebradioplayer
             Stream6_Beschreibung_TextBox.Text = playlist[ aktuelle_bearbeitende_playlist ].Get_Eintrag( 5 ).Beschreibung;
             Stream7_Beschreibung_TextBox.Text = playlist[ aktuelle_bearbeitende_playlist ].Get_Eintrag( 6 ).Beschreibung; //Beschreibung7
 
-            Playlist_Name_TextzBox.Text = playlist[ aktuelle_bearbeitende_playlist ].Name;
+            Playlist_Name_TextBox.Text = playlist[ aktuelle_bearbeitende_playlist ].Name;
 
             // The flags are lowered only after the name is set as well, so no TextChanged handler
             // or event raiser can act on a half-filled form.
@@ -592,7 +592,7 @@ namespace Miniwebradioplayer
             return;
         }
 
-        private void Playlist_Name_TextzBox_TextChanged( object sender , TextChangedEventArgs e )
+        private void Playlist_Name_TextBox_TextChanged( object sender , TextChangedEventArgs e )
         {
             if ( Playlistnamen_setzen == true )
                 return;
