@@ -353,7 +353,7 @@ namespace Miniwebradioplayer
 
         private void Stream_weiter_ThumbnailToolbarButton_Click(object sender, ThumbnailButtonClickedEventArgs e)
         {
-            if (Ausgewählte_Streamnummer > 7)
+            if (Ausgewählte_Streamnummer > Miniwebradioplayer.Playlist.Playlist.Maximale_Anzahl_Einträge)
             {
                 return;
             }
@@ -430,7 +430,7 @@ namespace Miniwebradioplayer
 
         private int Weiter_ein_Stream_frei()
         {
-            for (int i = Ausgewählte_Streamnummer; i < 7; i++)
+            for (int i = Ausgewählte_Streamnummer; i < Miniwebradioplayer.Playlist.Playlist.Maximale_Anzahl_Einträge; i++)
             {
                 if (Playlists[aktive_Playlist].Get_Eintrag(i).Adresse != "")
                 {
@@ -1054,7 +1054,7 @@ namespace Miniwebradioplayer
 
         private void Alle_Streambutons_grün_setzen()
         {
-            for (int i = 1; i <= 7; i++)
+            for (int i = 1; i <= Miniwebradioplayer.Playlist.Playlist.Maximale_Anzahl_Einträge; i++)
             {
                 Streambutton_grün_setzen(i);
             }

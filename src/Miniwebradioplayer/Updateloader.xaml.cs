@@ -62,7 +62,7 @@ namespace Miniwebradioplayer
             Updateexeloader = new WebClient();
             Updateexeloader.DownloadFileCompleted += Updateexeloader_DownloadFileCompleted;
             Updateexeloader.DownloadProgressChanged += Updateexeloader_DownloadProgressChanged;
-            Updateexeloader.DownloadFileAsync(Updatelink, "Update.exe");
+            Updateexeloader.DownloadFileAsync(Updatelink, MainWindow.Update_exe_Name);
         }
 
         private void Updateexeloader_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
