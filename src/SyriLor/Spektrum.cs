@@ -468,10 +468,6 @@ namespace SyriLor
 
                 // Four bytes per pixel, for example 200 x 100 gives 80,000 bytes.
                 Pixelarray = new byte[Bitmap_Width * Bitmap_Height * (PixelFormats.Bgra32.BitsPerPixel / 8)];
-                    int dummyDPI = (int)
-          typeof(System.Windows.SystemParameters).
-          GetProperty("Dpi", System.Reflection.BindingFlags.NonPublic |
-          System.Reflection.BindingFlags.Static).GetValue(null, null);
                     int imgSize = Bitmap_Width  * Bitmap_Height * PixelFormats.Bgra32.BitsPerPixel / 8;
                     // Die Ansicht und der Abschnitt der vorherigen Größe werden freigegeben; die alte
                     // InteropBitmap hält ihre eigene Ansicht.
